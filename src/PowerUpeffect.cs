@@ -87,9 +87,10 @@ public class PowerUpeffect : MonoBehaviour {
 
         mgoGamePlayHUD.GetComponent<GameplayHUD>().SetFuelVal(mfFuelCapacity);
         mgoGamePlayHUD.GetComponent<GameplayHUD>().SetScore(mScoreHandler.GetScore());
-        // Crashed is called every frame while fuel stays at or below zero.
+        // An empty tank ends the flight as a crash does: the jet is paused, so Crashed is called once.
         if (mfFuelCapacity <= 0)
         {
+            gameObject.GetComponent<PlayerMove>().Pause = true;
             gameObject.GetComponent<PlayerMove>().Crashed();
         }
     }

@@ -91,7 +91,7 @@ public class Shop : MonoBehaviour
 			miCoinsToBeAdded = 11000;
 			break;
 		}
-		UnityInteractor.Send(eInteractionType.eIN_APP_PURCHASE, string.Empty+(iVal+1), null, new UnityInteractor.CallBackDel(InAppSucceedCallBack));
+		UnityInteractor.Send(eInteractionType.eIN_APP_PURCHASE, string.Empty+iVal, null, new UnityInteractor.CallBackDel(InAppSucceedCallBack));
 	}
 
 
