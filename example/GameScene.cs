@@ -132,11 +132,11 @@ public class GameScene
         return gameplay;
     }
 
-    // On the runway at y -1, just before z 0.
+    // On the runway at y -1, far enough before z 0 for the camera's orbit of the jet to end before the runway goes.
     static GameObject Player()
     {
         GameObject player = Engine.Prefab(new GameObject("Player") { tag = "Player" });
-        player.transform.position = new Vector3(0, -1, -1);
+        player.transform.position = new Vector3(0, -1, -5);
         player.AddComponent<Rigidbody>().useGravity = false;
         player.AddComponent<Collider>().size = new Vector3(2, 1, 2);
         PlayerMove move = player.AddComponent<PlayerMove>();

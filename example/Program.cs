@@ -8,6 +8,13 @@ Console.WriteLine(scene.Status());
 string line;
 while (!Engine.quit && (line = Console.ReadLine()) != null)
 {
-    scene.Command(line);
+    try
+    {
+        scene.Command(line);
+    }
+    catch (Exception e) when (e is FormatException || e is ArgumentException)
+    {
+        Console.WriteLine("Can't read \"" + line + "\"; see README.md for the commands.");
+    }
     Console.WriteLine(scene.Status());
 }

@@ -41,19 +41,22 @@ public class GameTests : Play
     [Fact]
     public void PastZ32TheJetTakesOffAndTheCameraFollows()
     {
-        Do("Ocean", "60");
+        Do("Ocean", "200");
         Assert.True(Jet.transform.position.z < 32);
         Assert.Same(Jet.transform, Camera.main.transform.parent);
         Do("key Escape", "1");
         Assert.Equal("GameplayHUD(Clone)", Shown);
 
-        Do("90");
+        Do("50");
         Assert.True(Jet.transform.position.z > 32 && Jet.GetComponent<PlayerMove>().mbRunway);
         Assert.Null(Camera.main.transform.parent);
         Assert.True(Part("Pause").GetComponent<Button>().interactable);
         float gap = Jet.transform.position.z - Camera.main.transform.position.z;
-        Do("60");
+        Do("120");
         Assert.Equal(gap, Jet.transform.position.z - Camera.main.transform.position.z, 2);
+        // The camera's orbit of the jet has ended behind it, and the land stays under the jet.
+        Assert.Equal(0, Camera.main.transform.eulerAngles.y);
+        Assert.Equal(Jet.transform.position.z, GameObject.Find("Land(Clone)").transform.position.z);
     }
 
     [Theory]
@@ -77,6 +80,7 @@ public class GameTests : Play
         Do("40");
         Assert.InRange(Jet.transform.eulerAngles.y, 270, 359);
         Assert.InRange(Jet.transform.eulerAngles.z, 1, 90);
+        Assert.Equal(Jet.transform.eulerAngles.z / 4, Camera.main.transform.eulerAngles.z, 1);
 
         Do(letGo, "150");
         Assert.True(Jet.transform.eulerAngles.y < 1 || Jet.transform.eulerAngles.y > 359);
@@ -86,7 +90,7 @@ public class GameTests : Play
     [Fact]
     public void ObstaclesSpawnAheadOnceAirborneAndGoOncePassed()
     {
-        Do("Ocean", "100");
+        Do("Ocean", "200");
         Assert.Empty(Obstacles);
         Do("60");
         Assert.NotEmpty(Obstacles);
@@ -161,9 +165,9 @@ public class GameTests : Play
         int score = Score;
         Assert.True(score > 10);
         Assert.InRange(int.Parse(Text("Score")), score - 1, score);
-        Do("Pause", "60", "Resume");
+        Do("Pause", "60");
         Assert.Equal(score, Score);
-        Do("60");
+        Do("Resume", "60");
         Assert.True(Score > score);
     }
 
@@ -271,7 +275,7 @@ public class GameTests : Play
         Do("Restart");
         Assert.Equal(1, Time.timeScale);
         Assert.True(Jet.transform.position.z < 0);
-        Do("150", "Pause", "Menu");
+        Do("250", "Pause", "Menu");
         Assert.Equal("MainMenu(Clone)", Shown);
         Assert.Equal(1, Time.timeScale);
         Assert.Null(Jet);

@@ -53,7 +53,7 @@ public class Play : IDisposable
     // Starts a run and flies until the jet is airborne.
     protected void TakeOff()
     {
-        Do("Ocean", "150");
+        Do("Ocean", "250");
         Assert.True(Jet.GetComponent<PlayerMove>().mbRunway);
     }
 
@@ -68,7 +68,7 @@ public class Play : IDisposable
     // Flies the run started into an obstacle, and returns the score and the frames until the jet went.
     protected int Crash()
     {
-        Do("240");
+        Do("340");
         ObstacleAhead(20);
         int frames = 0;
         for (; Jet && frames < 60; frames++)
