@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public enum ForceMode { Acceleration }
 
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112 }
+    public enum RigidbodyConstraints { FreezeRotation }
 
     public class Rigidbody : Component
     {
