@@ -65,7 +65,7 @@ public class Play : IDisposable
         return obstacle;
     }
 
-    // Flies the run started into an obstacle, and returns the score and the frames until the jet went.
+    // Flies the run started into an obstacle, and returns the frames until the jet went.
     protected int Crash()
     {
         Do("340");
