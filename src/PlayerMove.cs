@@ -290,6 +290,7 @@ public class PlayerMove : MonoBehaviour
 
     public void Crashed()
     {
+        Pause = true;
         gameObject.GetComponent<Rigidbody>().isKinematic = false;
         UIHandler.ShowScreen("Continue");
         gameObject.SetActive(true);

@@ -87,10 +87,9 @@ public class PowerUpeffect : MonoBehaviour {
 
         mgoGamePlayHUD.GetComponent<GameplayHUD>().SetFuelVal(mfFuelCapacity);
         mgoGamePlayHUD.GetComponent<GameplayHUD>().SetScore(mScoreHandler.GetScore());
-        // An empty tank ends the flight as a crash does: the jet is paused, so Crashed is called once.
+        // An empty tank ends the flight as a crash does; Crashed pauses the jet, so it is called once.
         if (mfFuelCapacity <= 0)
         {
-            gameObject.GetComponent<PlayerMove>().Pause = true;
             gameObject.GetComponent<PlayerMove>().Crashed();
         }
     }
