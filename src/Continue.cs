@@ -65,11 +65,7 @@ public class Continue : MonoBehaviour
     {
         _goCoinText.GetComponent<Text>().text = string.Empty + PlayerPrefs.GetInt("Points");
     }
-    /// <summary>
-    /// Key input is polled in FixedUpdate, so an Escape press can be missed or seen on more than
-    /// one step.
-    /// </summary>
-    public void FixedUpdate()
+    public void Update()
     {
 
         if (Input.GetKeyDown(KeyCode.Escape))

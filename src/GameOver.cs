@@ -67,7 +67,7 @@ public class GameOver : MonoBehaviour
         PlayerPrefs.SetInt("Points", PlayerPrefs.GetInt("Points") + iPoints);
         _goPoints.GetComponent<Text>().text = string.Empty + iPoints;
     }
-    public void FixedUpdate()
+    public void Update()
     {
 
         if (Input.GetKeyDown(KeyCode.Escape))

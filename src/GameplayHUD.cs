@@ -96,7 +96,7 @@ public class GameplayHUD : MonoBehaviour {
     }
 
 
-	public void FixedUpdate() {
+	public void Update() {
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {

@@ -279,7 +279,7 @@ public class MainMenu : MonoBehaviour {
         }
     }
 
-    public void FixedUpdate()
+    public void Update()
     {
 
         if (Input.GetKeyDown(KeyCode.Escape))

@@ -55,7 +55,7 @@ public class PauseScreen : MonoBehaviour {
         }
     }
 
-    public void FixedUpdate()
+    public void Update()
     {
 
         // Escape acts like Resume.

@@ -112,7 +112,7 @@ public class Settings : MonoBehaviour
 		_goControlImg.GetComponent<Image>().sprite = _imgControl[PlayerPrefs.GetInt("Control")-1];
 	}
 	
-	public void FixedUpdate()
+	public void Update()
 	{
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player's frame loop, with Time, Input, Screen, Application, Debug, PlayerPrefs
 // and Random. The start and the tests drive it: Engine.Reset, then Engine.Frame for each frame of 1/60 s
-// times Time.timeScale. Script methods are found by name, and an exception thrown by a script is printed
-// while the frame goes on, as in the engine.
+// times Time.timeScale, with no fixed step while time is frozen. Script methods are found by name, and an
+// exception thrown by a script is printed while the frame goes on, as in the engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,8 +51,11 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Input.NextFrame();
             StartNew();
-            Send("FixedUpdate");
-            Physics.Step();
+            if (Time.timeScale > 0)
+            {
+                Send("FixedUpdate");
+                Physics.Step();
+            }
             Send("Update");
             StartNew();
             foreach (var entry in coroutines.ToList())
