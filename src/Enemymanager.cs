@@ -86,7 +86,7 @@ public class Enemymanager : MonoBehaviour
         {
             if (color == 1)
             {
-                GameObject enemy = Instantiate(enemies1[miModeNo], new Vector3(xvalue, yPos, zvalue), Quaternion.identity) as GameObject;
+                GameObject enemy = Instantiate(enemies1[miModeNo], new Vector3(xvalue, yPos, zvalue), Quaternion.identity);
                 enemy.transform.eulerAngles = new Vector3(-90, Random.Range(0f, 180f), 0);
                 if (miModeNo == 2 )
                 {
@@ -98,7 +98,7 @@ public class Enemymanager : MonoBehaviour
             }
             if (color == 2)
             {
-                GameObject enemy = Instantiate(enemies2[miModeNo], new Vector3(xvalue, yPos, zvalue), Quaternion.identity) as GameObject;
+                GameObject enemy = Instantiate(enemies2[miModeNo], new Vector3(xvalue, yPos, zvalue), Quaternion.identity);
                 enemy.transform.eulerAngles = new Vector3(-90, Random.Range(0f, 180f), 0);
                 enemy.transform.parent = gameObject.transform;
             }

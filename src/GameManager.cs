@@ -12,7 +12,7 @@ public class GameManager : MonoBehaviour {
 
     public void LoadGame()
     {
-        mgoGameplayHandler = Instantiate(_goGamePlayHandler) as GameObject;
+        mgoGameplayHandler = Instantiate(_goGamePlayHandler);
     }
 
     /// <summary>

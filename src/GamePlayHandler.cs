@@ -31,7 +31,7 @@ public class GamePlayHandler : MonoBehaviour {
 
     void Loadplayer()
     {
-        mgoplayer = Instantiate(_goPlayer) as GameObject;
+        mgoplayer = Instantiate(_goPlayer);
 
         Camera.main.GetComponent<CamaraFollowing>().Target = mgoplayer;
         Camera.main.GetComponent<CamaraFollowing>().Initialize();
@@ -43,7 +43,7 @@ public class GamePlayHandler : MonoBehaviour {
 
     void LoadLand()
     {
-        mgoPlane = Instantiate(_goPlane) as GameObject;
+        mgoPlane = Instantiate(_goPlane);
         mgoPlane.GetComponent<MeshRenderer>().material.mainTexture = _texLand[PlayerPrefs.GetInt("ModeNo")];
         Camera.main.GetComponent<Skybox>().material.color = _skyBoxColor[PlayerPrefs.GetInt("ModeNo")];
        
@@ -52,7 +52,7 @@ public class GamePlayHandler : MonoBehaviour {
 
     void LoadEnemymanager()
     {
-        mgoEnemyManger = Instantiate(_goEnemyManager) as GameObject;
+        mgoEnemyManger = Instantiate(_goEnemyManager);
     }
 
     void OnDestroy()

@@ -258,7 +258,7 @@ public class PlayerMove : MonoBehaviour
     void initialize()
     {
         mbRunway = false;
-        mgoRunway = (GameObject)Instantiate(_goRunway);
+        mgoRunway = Instantiate(_goRunway);
         _goSubCam.SetActive(true);
         mfRunspeed = 0f;
         playerposY = -1;
@@ -274,7 +274,7 @@ public class PlayerMove : MonoBehaviour
             Pause = true;
             gameObject.GetComponent<Rigidbody>().isKinematic = true;
             col.enabled = false;
-            GameObject exp = (GameObject)Instantiate(_goJetExplosion);
+            GameObject exp = Instantiate(_goJetExplosion);
 
             Vector3 playerpos = gameObject.transform.position;
             // The explosion removes itself after two seconds.

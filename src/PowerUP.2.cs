@@ -23,7 +23,7 @@ public class PowerUP : MonoBehaviour {
         int speed = Random.Range(500, 900);
         playerposZ = transform.position.z + speed;
 
-        _powerup = (GameObject)Instantiate(_goPowerup);
+        _powerup = Instantiate(_goPowerup);
         _powerup.transform.position = new Vector3(gameObject.transform.position.x, 1.5f, playerposZ);
         _powerup.transform.position = new Vector3(gameObject.transform.position.x, 1.5f, playerposZ);
 

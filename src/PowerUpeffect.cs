@@ -97,7 +97,7 @@ public class PowerUpeffect : MonoBehaviour {
     void Initialize()
     {
         mbHit = false;
-        mgoPowerUp = (GameObject)Instantiate(_goPowerUp);
+        mgoPowerUp = Instantiate(_goPowerUp);
         // Each pickup spawns 500 to 699 units ahead of the jet and up to 10 units to either side,
         // at a fixed height of -1.
         iRandValue = Random.Range(500, 700);
@@ -105,7 +105,7 @@ public class PowerUpeffect : MonoBehaviour {
 
         mgoPowerUp.transform.position = new Vector3(gameObject.transform.position.x + Random.Range(-10f, 10f), -1, mfPlayerposZ);
 
-        mgoFuel = (GameObject)Instantiate(_goFuel);
+        mgoFuel = Instantiate(_goFuel);
         iRandValue = Random.Range(500, 700);
         mfPlayerposZ = gameObject.transform.position.z + iRandValue;
         mgoFuel.transform.position = new Vector3(gameObject.transform.position.x + Random.Range(-10f, 10f), -1, mfPlayerposZ);

@@ -67,7 +67,7 @@ public class Shooting : MonoBehaviour
     {
         if (shoot && times == 1)
             {
-            rocket = Instantiate(Missileprefab) as GameObject;
+            rocket = Instantiate(Missileprefab);
             // Only the first missile is given the "Missile" tag.
             rocket.gameObject.tag = "Missile";
             rocket.AddComponent<Rigidbody>();
@@ -84,7 +84,7 @@ public class Shooting : MonoBehaviour
 
         else if (shoot && times == 2)
         {
-            rocket = Instantiate(Missileprefab2) as GameObject;
+            rocket = Instantiate(Missileprefab2);
             rocket.AddComponent<Rigidbody>();
             rocket.GetComponent<Rigidbody>().useGravity = false;
             rocket.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
@@ -97,7 +97,7 @@ public class Shooting : MonoBehaviour
 
         else if (shoot && times == 3)
         {
-            rocket = Instantiate(Missileprefab2) as GameObject;
+            rocket = Instantiate(Missileprefab2);
             rocket.AddComponent<Rigidbody>();
             rocket.GetComponent<Rigidbody>().useGravity = false;
             rocket.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
@@ -110,7 +110,7 @@ public class Shooting : MonoBehaviour
 
         else if (shoot && times == 4)
         {
-            rocket = Instantiate(Missileprefab) as GameObject;
+            rocket = Instantiate(Missileprefab);
             rocket.AddComponent<Rigidbody>();
             rocket.GetComponent<Rigidbody>().useGravity = false;
             rocket.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
