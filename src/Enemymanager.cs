@@ -41,7 +41,7 @@ public class Enemymanager : MonoBehaviour
     void SetPlayer()
     {
         player = GameObject.Find("Player(Clone)");
-        StartCoroutine(Example());
+        StartCoroutine(SpawnEnemies());
     }
 	
 	// Update is called once per frame
@@ -51,7 +51,7 @@ public class Enemymanager : MonoBehaviour
     /// Each tick spawns at most one obstacle, then restarts itself. The loop ends for good once the
     /// player is gone.
     /// </summary>
-    IEnumerator Example()
+    IEnumerator SpawnEnemies()
     {
         yield return new WaitForSeconds(_sptimer);
 
@@ -103,7 +103,7 @@ public class Enemymanager : MonoBehaviour
                 enemy.transform.parent = gameObject.transform;
             }
         }
-        StartCoroutine(Example());
+        StartCoroutine(SpawnEnemies());
     }
 
     public void DestroyAllEnemies()
